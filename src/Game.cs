@@ -298,11 +298,11 @@ public class Game : MonoBehaviour {
 			yield return new WaitForSeconds (0.3f);
 			score1=scoreclick;
 			if (workersCount > 0) {
-				// Taps are sampled over 0.3 s but divided by 3; worker rate is 1/pauseSec, e.g.
+				// Taps are sampled over 0.3 s and divided by 0.3; worker rate is 1/pauseSec, e.g.
 				// 2.5 s gives 0.4 per second.
-				deltascore = 1 / pauseSec+(score1 - score0) / 3f;
+				deltascore = 1 / pauseSec+(score1 - score0) / .3f;
 			} else {
-				deltascore = (score1 - score0) / 3f;
+				deltascore = (score1 - score0) / .3f;
 			}
 		}
 	}

@@ -152,10 +152,10 @@ public class Game1 : MonoBehaviour {
 			yield return new WaitForSeconds (0.3f);
 			score1=scoreclick;
 			if (workersCount > 0) {
-				// Same 0.3 s sample over 3 formula as Game.TimeSecMer.
-				deltascore = 1 / pauseSec+(score1 - score0) / 3f;
+				// Same taps over 0.3 s formula as Game.TimeSecMer.
+				deltascore = 1 / pauseSec+(score1 - score0) / .3f;
 			} else {
-				deltascore = (score1 - score0) / 3f;
+				deltascore = (score1 - score0) / .3f;
 			}
 		}
 	}
