@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Scenes {
 	// Scene indexes: 0 main menu, 1 level menu, 2 main game, 3 level game, 4 level completed.
-	public static void Build(int index) {
+	static void Build(int index) {
 		if (index == 1) Fill(new GameObject("MenuLev").AddComponent<MenuLev>());
 		if (index == 2) {
 			Game game = new GameObject("Game").AddComponent<Game>();
@@ -67,7 +67,7 @@ public static class Scenes {
 		Player.Load(index);
 	}
 
-	public static void Pause() { Player.Send("OnApplicationPause", new object[] { true }); }
+	static void Pause() { Player.Send("OnApplicationPause", new object[] { true }); }
 
 	// One typed command: wait S, pause, show, or Method [int].
 	public static void Command(string line) {
