@@ -105,12 +105,12 @@ public class Game : MonoBehaviour {
 	/// </summary>
 	void Start () {//запуск сопрограмм
 
-		StartCoroutine (BonusPerSec ());
-		StartCoroutine (TimeSecMer ());
-		UpdButtnText ();
 		// With zero workers this float division gives infinity; BonusPerSec therefore waits 1 s
 		// instead of pauseSec when there are no workers.
 		pauseSec = pauseSecStart / workersCount;
+		StartCoroutine (BonusPerSec ());
+		StartCoroutine (TimeSecMer ());
+		UpdButtnText ();
 	}
 	
 	void Update () {//обновление текстовых полей

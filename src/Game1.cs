@@ -65,9 +65,9 @@ public class Game1 : MonoBehaviour {
 
 	void Start () {
 
+		pauseSec = pauseSecStart / workersCount;
 		StartCoroutine (BonusPerSec ());
 		StartCoroutine (TimeSecMer ());
-		pauseSec = pauseSecStart / workersCount;
 		// Target grows by 50 per level: level 1 needs 200, level 5 needs 400.
 		scoretarget = 200 + 50 * (level-1);
 	}

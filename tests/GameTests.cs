@@ -86,6 +86,8 @@ public class GameTests {
 			Scenes.Open(scene);
 			Run("wait 0.5");
 			int before = Score();
+			// One coin at start, the next only after 10 / workers seconds.
+			Assert.Equal(1, before);
 			Run("wait 5");
 			Assert.Equal(before + 5, Score());
 		}
