@@ -46,21 +46,21 @@ public class Game : MonoBehaviour {
 
 	private int score;
 	private int scoreclick;
-	private int score0;
-	private int score1;
+	private int clicksBefore;
+	private int clicksAfter;
 	private float deltascore;
 	private int workersCount = 0;
 	private float pauseSec;
 	private float pauseSecStart = 10f;
-	private string s1="0";
-	private string s2=" Gold Coins";
-	private string s3="Level: ";
-	private string s4=" per second";
-	private string s5="You missing ";
-	private string s6="days ";
-	private string s7="h. ";
-	private string s8="m. ";
-	private string s9="sec.";
+	private string scoreString="0";
+	private string coinsSuffix=" Gold Coins";
+	private string levelPrefix="Level: ";
+	private string perSecondSuffix=" per second";
+	private string missingPrefix="You missing ";
+	private string daysSuffix="days ";
+	private string hoursSuffix="h. ";
+	private string minutesSuffix="m. ";
+	private string secondsSuffix="sec.";
 
 	private Save sv=new Save();
 	private DateSave dsv=new DateSave();
@@ -89,7 +89,7 @@ public class Game : MonoBehaviour {
 			// with 5 workers gives 3600 * 0.5 = 1800 coins.
 			int bonusp=(int)(ts.TotalSeconds * (workersCount / pauseSecStart));
 			PanelSMS.SetActive (true);
-			smstext.text=s5+(ts.Days).ToString()+s6+(ts.Hours).ToString()+s7+(ts.Minutes).ToString()+s8+(ts.Seconds).ToString()+s9+"\n"+"Your bonus "+bonusp.ToString()+s2;
+			smstext.text=missingPrefix+(ts.Days).ToString()+daysSuffix+(ts.Hours).ToString()+hoursSuffix+(ts.Minutes).ToString()+minutesSuffix+(ts.Seconds).ToString()+secondsSuffix+"\n"+"Your bonus "+bonusp.ToString()+coinsSuffix;
 			score+=bonusp;
 		} else {
 			PanelSMS.SetActive (true);
@@ -116,11 +116,11 @@ public class Game : MonoBehaviour {
 	void Update () {//обновление текстовых полей
 		
 		rotateimage.transform.Rotate (0, 0, -Time.deltaTime);
-		s1=score.ToString();
+		scoreString=score.ToString();
 		// Insert at index 0 prepends the number, giving e.g. "125 Gold Coins".
-		scoreText.text= s2.Insert(0, s1);
-		psptext.text= s1;
-		scoreInSec.text=deltascore.ToString("F")+s4;
+		scoreText.text= coinsSuffix.Insert(0, scoreString);
+		psptext.text= scoreString;
+		scoreInSec.text=deltascore.ToString("F")+perSecondSuffix;
 	}
 
 	/// <summary>
@@ -159,8 +159,8 @@ public class Game : MonoBehaviour {
 	public void UpdButtnText(){// обновление текстовых данных кнопок в магазине
 		for (int i = 0; i < shopItems.Count; i++) {
 			bttnName[i].text=shopItems[i].name;
-			bttnCost[i].text=shopItems[i].costItem.ToString()+s2;
-			bttnLevel [i].text = s3+shopItems [i].levelofItem.ToString ();
+			bttnCost[i].text=shopItems[i].costItem.ToString()+coinsSuffix;
+			bttnLevel [i].text = levelPrefix+shopItems [i].levelofItem.ToString ();
 		}
 	}
 
@@ -294,15 +294,15 @@ public class Game : MonoBehaviour {
 
 	IEnumerator TimeSecMer(){// подсчёт очков в секунду для отображения
 		while (true) {
-			score0=scoreclick;
+			clicksBefore=scoreclick;
 			yield return new WaitForSeconds (0.3f);
-			score1=scoreclick;
+			clicksAfter=scoreclick;
 			if (workersCount > 0) {
 				// Taps are sampled over 0.3 s and divided by 0.3; worker rate is 1/pauseSec, e.g.
 				// 2.5 s gives 0.4 per second.
-				deltascore = 1 / pauseSec+(score1 - score0) / .3f;
+				deltascore = 1 / pauseSec+(clicksAfter - clicksBefore) / .3f;
 			} else {
-				deltascore = (score1 - score0) / .3f;
+				deltascore = (clicksAfter - clicksBefore) / .3f;
 			}
 		}
 	}

@@ -33,15 +33,15 @@ public class Game1 : MonoBehaviour {
 
 	private int score;
 	private int scoreclick;
-	private int score0;
-	private int score1;
+	private int clicksBefore;
+	private int clicksAfter;
 	private float deltascore;
 	private int workersCount = 0;
 	private float pauseSec;
 	private float pauseSecStart = 10f;
-	private string s1="0";
-	private string s2=" Gold Coins";
-	private string s4=" per second";
+	private string scoreString="0";
+	private string coinsSuffix=" Gold Coins";
+	private string perSecondSuffix=" per second";
 
 	private Save svl=new Save();
 
@@ -75,9 +75,9 @@ public class Game1 : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		rotateimage.transform.Rotate (0, 0, -Time.deltaTime);
-		s1=score.ToString()+"/"+scoretarget.ToString();
-		scoreText.text= s2.Insert(0, s1);
-		scoreInSec.text=deltascore.ToString("F")+s4;
+		scoreString=score.ToString()+"/"+scoretarget.ToString();
+		scoreText.text= coinsSuffix.Insert(0, scoreString);
+		scoreInSec.text=deltascore.ToString("F")+perSecondSuffix;
 		// Records the current level as completed and leaves for the result scene once the target
 		// is reached.
 		if (score >= scoretarget) {
@@ -148,14 +148,14 @@ public class Game1 : MonoBehaviour {
 
 	IEnumerator TimeSecMer(){
 		while (true) {
-			score0=scoreclick;
+			clicksBefore=scoreclick;
 			yield return new WaitForSeconds (0.3f);
-			score1=scoreclick;
+			clicksAfter=scoreclick;
 			if (workersCount > 0) {
 				// Same taps over 0.3 s formula as Game.TimeSecMer.
-				deltascore = 1 / pauseSec+(score1 - score0) / .3f;
+				deltascore = 1 / pauseSec+(clicksAfter - clicksBefore) / .3f;
 			} else {
-				deltascore = (score1 - score0) / .3f;
+				deltascore = (clicksAfter - clicksBefore) / .3f;
 			}
 		}
 	}
