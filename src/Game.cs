@@ -83,8 +83,8 @@ public class Game : MonoBehaviour {
 			dsv = JsonUtility.FromJson<DateSave> (PlayerPrefs.GetString("DSV"));//дата сохранения
 			// The seven fields are year, month, day, hour, minute, second and millisecond, in the
 			// order OnApplicationPause and Gomenu write them.
-			DateTime date2 = new DateTime (dsv.dateS[0], dsv.dateS[1], dsv.dateS[2], dsv.dateS[3], dsv.dateS[4], dsv.dateS[5], dsv.dateS[6]);
-			TimeSpan ts = DateTime.Now - date2;
+			DateTime savedDate = new DateTime (dsv.dateS[0], dsv.dateS[1], dsv.dateS[2], dsv.dateS[3], dsv.dateS[4], dsv.dateS[5], dsv.dateS[6]);
+			TimeSpan ts = DateTime.Now - savedDate;
 			// Offline bonus is elapsed seconds times workers per 10 seconds; for example, 3600 s
 			// with 5 workers gives 3600 * 0.5 = 1800 coins.
 			int bonusp=(int)(ts.TotalSeconds * (workersCount / pauseSecStart));

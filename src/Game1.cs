@@ -46,7 +46,7 @@ public class Game1 : MonoBehaviour {
 	private Save svl=new Save();
 
 	private int level=1;
-	private SLevel nlevel = new SLevel();
+	private SLevel levelSave = new SLevel();
 	private int scoretarget;
 	// Use this for initialization
 
@@ -57,8 +57,8 @@ public class Game1 : MonoBehaviour {
 			workersCount = svl.workersCount;
 		}
 		if (PlayerPrefs.HasKey ("SLV")) {
-			nlevel = JsonUtility.FromJson<SLevel> (PlayerPrefs.GetString("SLV"));
-			level = nlevel.level;
+			levelSave = JsonUtility.FromJson<SLevel> (PlayerPrefs.GetString("SLV"));
+			level = levelSave.level;
 		}
 	}
 	
@@ -81,8 +81,8 @@ public class Game1 : MonoBehaviour {
 		// Records the current level as completed and leaves for the result scene once the target
 		// is reached.
 		if (score >= scoretarget) {
-			nlevel.levelcomplited = level;
-			PlayerPrefs.SetString ("SLV", JsonUtility.ToJson (nlevel));
+			levelSave.levelcomplited = level;
+			PlayerPrefs.SetString ("SLV", JsonUtility.ToJson (levelSave));
 			SceneManagerCH.LoadNoLevelScene (4);
 		}
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MenuLev : MonoBehaviour {
 	private int levelcomplited;
-	private SLevel tlevel=new SLevel();
+	private SLevel levelSave=new SLevel();
 	public GameObject bttnlvl1;
 	public GameObject bttnlvl2;
 	public GameObject bttnlvl3;
@@ -23,8 +23,8 @@ public class MenuLev : MonoBehaviour {
 		
 		// Without a saved SLV, levelcomplited stays 0 and only the first level button is enabled.
 		if (PlayerPrefs.HasKey ("SLV")) {
-			tlevel = JsonUtility.FromJson<SLevel> (PlayerPrefs.GetString("SLV"));
-			levelcomplited = tlevel.levelcomplited;
+			levelSave = JsonUtility.FromJson<SLevel> (PlayerPrefs.GetString("SLV"));
+			levelcomplited = levelSave.levelcomplited;
 		}
 		// Enables buttons 1 through levelcomplited + 1; 14 and above, including default, enables
 		// all fifteen.
@@ -209,8 +209,8 @@ public class MenuLev : MonoBehaviour {
 	/// Stores the chosen level for Game1 to read in Awake, keeping the stored levelcomplited value.
 	/// </summary>
 	public void OnClickSaveLevel(int index){
-		tlevel.level = index;
-		PlayerPrefs.SetString ("SLV", JsonUtility.ToJson (tlevel));
+		levelSave.level = index;
+		PlayerPrefs.SetString ("SLV", JsonUtility.ToJson (levelSave));
 		SceneManagerCH.LoadScene (3);
 	}
 }
